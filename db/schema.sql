@@ -1,42 +1,42 @@
 CREATE TABLE Users (
     UserID serial PRIMARY KEY,
-    NickName varchar(50),
-    Email varchar(100),
-    ContactEmail varchar(100),
-    RealName varchar(50),
-    IDNumber varchar(30),
-    Address varchar(200),
+    NickName text,
+    Email text,
+    ContactEmail text,
+    RealName text,
+    IDNumber text,
+    Address text,
     RegisterTime timestamp NOT NULL DEFAULT now(),
     Authenticated boolean NOT NULL DEFAULT false
 );
 
 CREATE TABLE UserAuthenticationInfo (
     UserID int PRIMARY KEY REFERENCES Users,
-    UserName varchar(50),
-    IDNumber varchar(30),
-    Address varchar(200),
-    MSN varchar(100),
-    Phone varchar(30),
-    QQ varchar(20),
+    UserName text,
+    IDNumber text,
+    Address text,
+    MSN text,
+    Phone text,
+    QQ text,
     Note text,
-    CreatedBy varchar(50),
+    CreatedBy text,
     CreatedTime timestamp,
-    LastUpdatedBy varchar(50),
+    LastUpdatedBy text,
     LastUpdatedTime timestamp
 );
 
 CREATE TABLE Administrators (
     ID serial PRIMARY KEY,
-    LoginName varchar(50) NOT NULL UNIQUE
+    LoginName text NOT NULL UNIQUE
 );
 
 CREATE TABLE OperationalTransaction (
     ID serial PRIMARY KEY,
-    LoginName varchar(50),
-    OperationType varchar(50),
+    LoginName text,
+    OperationType text,
     OperationDescription text,
-    OperationResult varchar(50),
-    CreatedBy varchar(50),
+    OperationResult text,
+    CreatedBy text,
     CreateTime timestamp
 );
 
@@ -45,10 +45,10 @@ CREATE TABLE Message (
     FromID int,
     ToID int REFERENCES Users,
     Content text,
-    MsgCategory varchar(20),
-    Status varchar(20),
+    MsgCategory text,
+    Status text,
     ProposalId int,
-    CreatedBy varchar(50),
+    CreatedBy text,
     CreatedTime timestamp
 );
 

@@ -6,7 +6,6 @@
     }
 </script>
 <html>
-<head runat="server"><title>登录</title></head>
 <body>
     <form id="form1" runat="server">
         <asp:Login ID="Login1" runat="server" OnAuthenticate="Login1_Authenticate" />

@@ -20,9 +20,6 @@ namespace QuasaLia.WADAL
             }
         }
 
-        /// <summary>
-        /// Fills the properties named as the first row's columns; null when there is no row.
-        /// </summary>
         public static T Read<T>(string sql, object values) where T : class, new()
         {
             using (NpgsqlConnection connection = Open())
