@@ -36,6 +36,5 @@ namespace QuasaLia.WAModel.Management
     public class Administrators
     {
         public int ID { get; set; }
-        public string LoginName { get; set; }
     }
 }
