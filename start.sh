@@ -6,7 +6,7 @@ if ! dpkg -s mono-devel mono-fastcgi-server4 nginx postgresql > /dev/null 2>&1; 
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-devel mono-fastcgi-server4 nginx postgresql > /dev/null
 fi
-service postgresql start
+pg_isready -q || { rm -f /var/run/postgresql/.s.PGSQL.5432.lock; service postgresql start; }
 if [ -z "$(runuser -u postgres -- psql -tAc "SELECT 1 FROM pg_database WHERE datname = 'wa'")" ]; then
     runuser -u postgres -- psql -q -c "CREATE ROLE wa LOGIN PASSWORD 'wa'" -c "CREATE DATABASE wa OWNER wa"
     PGPASSWORD=wa psql -h 127.0.0.1 -U wa -d wa -q -f db/schema.sql
